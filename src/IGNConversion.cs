@@ -166,7 +166,7 @@ namespace NordaTo
 
                         globalVarIGN.totalMail = emlFiles.Count();
                         globalVarIGN.mailCount = 0;
-                        globalVarIGN.currentFolder = di.Name;
+                        globalVarIGN.currentFolder = subFolder.Substring(subFolder.LastIndexOf(@"\") + 1);
                         int i = 0;
 
                         
@@ -393,7 +393,7 @@ namespace NordaTo
                             FileInfo[] emlFiles = di.GetFiles("*.eml");
                             globalVarIGN.totalMail = emlFiles.Count();
                             globalVarIGN.mailCount = 0;
-                            globalVarIGN.currentFolder = di.Name;
+                            globalVarIGN.currentFolder = folder.Substring(folder.LastIndexOf(@"\") + 1);
                             int j = 0;
                             int i = 0;
 
@@ -668,7 +668,7 @@ namespace NordaTo
                         fileWithExtention = di.GetFiles("*.eml");
                         globalVarIGN.totalMail = fileWithExtention.Count();
                         globalVarIGN.mailCount = 0;
-                        globalVarIGN.currentFolder = di.Name;
+                        globalVarIGN.currentFolder = folder.Substring(folder.LastIndexOf(@"\") + 1);
 
                         //GET RELATIVE PATH FOR EACH FOLDER
                         if (previousFolder1 == null || !folder.Contains(previousFolder1))
