@@ -10,13 +10,14 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using MimeKit;
+using Xunit;
 
 namespace NordaTo.Tests
 {
     /// <summary>Runs the program's start, makes mail folders and reads what comes out.</summary>
     static class Start
     {
-        static readonly string bin = AppDomain.CurrentDomain.BaseDirectory;
+        static readonly string bin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
 
         public static string NewFolder()
         {
@@ -41,7 +42,7 @@ namespace NordaTo.Tests
         public static string Run(params string[] args)
         {
             Process process = Process.Start(Info("mono", "\"" + bin + "NordaTo.exe\" " + string.Join(" ", args.Select(a => "\"" + a + "\""))));
-            string output = process.StandardOutput.ReadToEnd();
+            string output = process.StandardOutput.ReadToEnd() + process.StandardError.ReadToEnd();
             process.WaitForExit();
             return output;
         }
@@ -74,7 +75,9 @@ namespace NordaTo.Tests
 
         public static string OutputFolder(string printed)
         {
-            return printed.Split('\n').Select(l => l.Trim()).Single(l => l.StartsWith("Output folder: ")).Substring(15);
+            string line = printed.Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.StartsWith("Output folder: "));
+            Assert.True(line != null, "no output folder in: " + printed);
+            return line.Substring(15);
         }
 
         public static string Tool(string name, string arguments)
@@ -87,7 +90,7 @@ namespace NordaTo.Tests
 
         static ProcessStartInfo Info(string file, string arguments)
         {
-            var info = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true };
+            var info = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true, RedirectStandardError = true };
             info.EnvironmentVariables["LD_PRELOAD"] = bin + "libwinpath.so";
             return info;
         }
