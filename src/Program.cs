@@ -42,14 +42,6 @@ namespace NordaTo
             }
             globalVarIGN.outputFormat = mode == "PST" ? "PST" : "PDF";
             globalVarIGN.outputPath = args[1];
-            globalVarIGN.rootFolderList.Clear();
-            globalVarIGN.folderList.Clear();
-            globalVarIGN.boolStop = globalVarIGN.boolPause = globalVarIGN.boolClose = false;
-            foreach (string name in options)
-            {
-                FieldInfo field = typeof(globalVarIGN).GetField(name);
-                field.SetValue(null, field.FieldType == typeof(bool) ? (object)false : null);
-            }
             foreach (string arg in args.Skip(2))
             {
                 int equals = arg.IndexOf('=');
