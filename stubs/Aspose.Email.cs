@@ -117,7 +117,6 @@ namespace Aspose.Email
                 AppendHeader(html, "From", mime.From.ToString());
                 AppendHeader(html, "Sent", Date.ToString());
                 AppendHeader(html, "To", mime.To.ToString());
-                if (mime.Cc.Count > 0) AppendHeader(html, "Cc", mime.Cc.ToString());
                 AppendHeader(html, "Subject", Subject);
                 html.Append("</table>\n<hr>\n");
             }
@@ -150,8 +149,9 @@ namespace Aspose.Email.Mapi
         /// <summary>Reads a message file; throws when it is not a message.</summary>
         public static MapiMessage FromMailMessage(string fileName)
         {
-            MailMessage.Load(fileName);
-            return new MapiMessage(File.ReadAllBytes(fileName));
+            byte[] content = File.ReadAllBytes(fileName);
+            MimeMessage.Load(new MemoryStream(content));
+            return new MapiMessage(content);
         }
     }
 }
