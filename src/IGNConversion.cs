@@ -45,11 +45,12 @@ namespace NordaTo
             // The output folder is named after the product and the current time. outputPath is
             // then overwritten with the full folder, so a second run in the same process nests its
             // output inside the first.
-            if (!Directory.Exists(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt")))
+            string startTime = DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt");
+            if (!Directory.Exists(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + startTime))
             {
-                Directory.CreateDirectory(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt") + "/" + globalVarIGN.outputFormat);
+                Directory.CreateDirectory(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + startTime + "/" + globalVarIGN.outputFormat);
             }
-            tempOutputForPst = globalVarIGN.outputPath + "/" + Application.ProductName + "_" + DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt") + "/" + globalVarIGN.outputFormat;
+            tempOutputForPst = globalVarIGN.outputPath + "/" + Application.ProductName + "_" + startTime + "/" + globalVarIGN.outputFormat;
             globalVarIGN.outputPath = tempOutputForPst;
 
             
@@ -85,6 +86,7 @@ namespace NordaTo
                 {
                     //CREATE PST FILE
                     pstName = tempRootFolder;
+                    pst?.Dispose();
                     pst = Aspose.Email.Storage.Pst.PersonalStorage.Create(tempOutputForPst + @"\" + pstName + ".pst", FileFormatVersion.Unicode);
                     pst.Store.ChangeDisplayName(Application.ProductName);
                 }
@@ -238,6 +240,7 @@ namespace NordaTo
                                         pstName = firstName[0];
                                         pstName = pstName + "(" + k.ToString() + ")";
                                         k++;
+                                        pst.Dispose();
                                         //CREATE PST FILE
                                         pst = Aspose.Email.Storage.Pst.PersonalStorage.Create(tempOutputForPst + @"\" + pstName + ".pst", FileFormatVersion.Unicode);
 
@@ -301,7 +304,7 @@ namespace NordaTo
             }
 
             
-            pst.Dispose();
+            pst?.Dispose();
             globalVarIGN.mailCount = 0;
             globalVarIGN.boolClose = true;
         }
@@ -336,11 +339,12 @@ namespace NordaTo
 
             //CREATE FOLDERS IN OUTPUT LOCATION
             //CHECK OUTPUT FOLDER IS PRESENT OR NOT
-            if (!Directory.Exists(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt")))
+            string startTime = DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt");
+            if (!Directory.Exists(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + startTime))
             {
-                Directory.CreateDirectory(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt") + "/" + globalVarIGN.outputFormat);
+                Directory.CreateDirectory(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + startTime + "/" + globalVarIGN.outputFormat);
             }
-            outputPath = globalVarIGN.outputPath + "/" + Application.ProductName + "_" + DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt") + "/" + globalVarIGN.outputFormat;
+            outputPath = globalVarIGN.outputPath + "/" + Application.ProductName + "_" + startTime + "/" + globalVarIGN.outputFormat;
             globalVarIGN.outputPath = outputPath;
             
 
@@ -440,15 +444,14 @@ namespace NordaTo
                                     {
                                         if (message.From == null)
                                         {
-                                            // Keeps the date part of the culture-formatted date,
-                                            // the text before the first space, so "25/12/2020
-                                            // 10:00:00" gives "25/12/2020". A fixed address stands
-                                            // in when the message has no sender.
-                                            fileName1 = createFileName(message.Date.ToString().Substring(0, message.Date.ToString().IndexOf(" ")), StringExtention.clean(message.Subject), "from@domain.com");
+                                            // The date is written day, month, year whatever the
+                                            // culture, as createFileName reads it. A fixed address
+                                            // stands in when the message has no sender.
+                                            fileName1 = createFileName(message.Date.ToString("dd-MM-yyyy"), StringExtention.clean(message.Subject), "from@domain.com");
                                         }
                                         else
                                         {
-                                            fileName1 = createFileName(message.Date.ToString().Substring(0, message.Date.ToString().IndexOf(" ")), StringExtention.clean(message.Subject), message.From.Address);
+                                            fileName1 = createFileName(message.Date.ToString("dd-MM-yyyy"), StringExtention.clean(message.Subject), message.From.Address);
                                         }
                                         // Names are cut to 80 characters to keep the full output
                                         // path short.
@@ -616,11 +619,12 @@ namespace NordaTo
 
             //CREATE FOLDERS IN OUTPUT LOCATION
             //CHECK OUTPUT FOLDER IS PRESENT OR NOT
-            if (!Directory.Exists(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt")))
+            string startTime = DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt");
+            if (!Directory.Exists(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + startTime))
             {
-                Directory.CreateDirectory(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt") + "/" + globalVarIGN.outputFormat);
+                Directory.CreateDirectory(globalVarIGN.outputPath + "/" + Application.ProductName + "_" + startTime + "/" + globalVarIGN.outputFormat);
             }
-            outputPath = globalVarIGN.outputPath + "/" + Application.ProductName + "_" + DateTime.Now.ToString("dd-MM-yy HH-mm-ss-tt") + "/" + globalVarIGN.outputFormat;
+            outputPath = globalVarIGN.outputPath + "/" + Application.ProductName + "_" + startTime + "/" + globalVarIGN.outputFormat;
             globalVarIGN.outputPath = outputPath;
 
             //GENERATE PDF
@@ -731,9 +735,9 @@ namespace NordaTo
                                 {
                                     htmlDocument.LoadHtml(html);
 
-                                    // SelectNodes returns null when nothing matches. The Contains
-                                    // check above makes a match likely but not certain.
-                                    foreach (HtmlNode link in htmlDocument.DocumentNode.SelectNodes("//img"))
+                                    // SelectNodes returns null when nothing matches, as when no
+                                    // image has a source, so an empty list stands in for it.
+                                    foreach (HtmlNode link in htmlDocument.DocumentNode.SelectNodes("//img[@src]") ?? Enumerable.Empty<HtmlNode>())
                                     {
                                         string hrefValue = link.Attributes["src"].Value;
                                         if (hrefValue.Contains("http"))
@@ -751,11 +755,11 @@ namespace NordaTo
                                 {
                                     if (message.From == null)
                                     {
-                                        fileName = createFileName(message.Date.ToString().Substring(0, message.Date.ToString().IndexOf(" ")), StringExtention.clean(message.Subject), "from@domain.com");
+                                        fileName = createFileName(message.Date.ToString("dd-MM-yyyy"), StringExtention.clean(message.Subject), "from@domain.com");
                                     }
                                     else
                                     {
-                                        fileName = createFileName(message.Date.ToString().Substring(0, message.Date.ToString().IndexOf(" ")), StringExtention.clean(message.Subject), message.From.Address);
+                                        fileName = createFileName(message.Date.ToString("dd-MM-yyyy"), StringExtention.clean(message.Subject), message.From.Address);
                                     }
                                     if (fileName.Length > 80)
                                     {
@@ -901,7 +905,16 @@ namespace NordaTo
                     document.Open();
                     foreach (var file in files)
                     {
-                        var reader = new PdfReader(file);
+                        PdfReader reader;
+                        try
+                        {
+                            reader = new PdfReader(file);
+                        }
+                        catch
+                        {
+                            // A temp PDF that cannot be read is left out, and the rest are merged.
+                            continue;
+                        }
                         reader.ConsolidateNamedDestinations();
                         for (int p = 1; p <= reader.NumberOfPages; p++)
                         {
@@ -934,11 +947,12 @@ namespace NordaTo
         /// </summary>
         public static void MergeAttchment(string savePath, string filePath)
         {
+            PdfReader reader = null;
             try
             {
                 //OUTPUTPATH
                 if(File.Exists(savePath + "\\" + globalVarIGN.currentFolder + ".pdf")) File.Move(savePath + "\\" + globalVarIGN.currentFolder + ".pdf", filePath + ".pdf");
-                PdfReader reader = new PdfReader(filePath + ".pdf");
+                reader = new PdfReader(filePath + ".pdf");
                 Document document = new Document();
                 MemoryStream ms = new MemoryStream();
                 PdfWriter writer = PdfWriter.GetInstance(document, ms);
@@ -977,6 +991,8 @@ namespace NordaTo
             }
             catch
             {
+                reader?.Close();
+                if (!File.Exists(savePath + "\\" + globalVarIGN.currentFolder + ".pdf") && File.Exists(filePath + ".pdf")) File.Move(filePath + ".pdf", savePath + "\\" + globalVarIGN.currentFolder + ".pdf");
                 return;
             }
 
@@ -990,12 +1006,13 @@ namespace NordaTo
         /// </summary>
         public static void AddAttachment(string savePath, string fileName, string attachPath)
         {
+            PdfReader reader = null;
             try
             {
                 // The original PDF is moved aside first so that the rebuilt file can be written
-                // under its old name.
+                // under its old name, and is moved back if embedding fails.
                 File.Move(savePath + ".pdf", attachPath + "MergeAttach.pdf");
-                PdfReader reader = new PdfReader(attachPath + "MergeAttach.pdf");
+                reader = new PdfReader(attachPath + "MergeAttach.pdf");
                 Document document = new Document();
                 MemoryStream ms = new MemoryStream();
                 PdfWriter writer = PdfWriter.GetInstance(document, ms);
@@ -1038,6 +1055,8 @@ namespace NordaTo
             }
             catch
             {
+                reader?.Close();
+                if (!File.Exists(savePath + ".pdf") && File.Exists(attachPath + "MergeAttach.pdf")) File.Move(attachPath + "MergeAttach.pdf", savePath + ".pdf");
                 return;
             }
         }

@@ -27,7 +27,7 @@ namespace NordaTo.Tests
             string work = Start.NewFolder();
             Process server;
             string address = Start.LicenceServer(out server);
-            Start.Eml(work + "/mail/Inbox/d.eml", "Picture", "<p>Remote picture <img src=\"" + address + "remote.png\"> here</p>");
+            Start.Eml(work + "/mail/Inbox/d.eml", "Picture", "<p>Remote picture <img src=\"" + address + "remote.png\"> here <img alt=\"logo\"></p>");
 
             string output = Start.OutputFolder(Start.Run("PDF", work + "/out", MailFolder(work))) + "/mail";
             server.Kill();
@@ -47,6 +47,7 @@ namespace NordaTo.Tests
         public void EmbedAttachPutsEachMessagesAttachmentsInItsPdf(string route)
         {
             string work = Start.NewFolder();
+            Start.Eml(work + "/mail/Costs/e.eml", "Costs", null, 0, "costs$2020.txt");
 
             string output = Start.OutputFolder(Start.Run(route, work + "/out", MailFolder(work), "embedAttach=true")) + "/mail/Inbox";
 
@@ -54,6 +55,7 @@ namespace NordaTo.Tests
             Assert.Equal(new[] { 1, 2 }, pdfs.Select(EmbeddedFiles).OrderBy(n => n));
             Assert.False(Directory.Exists(output + "/Attachment"));
             Assert.Contains("Subject: Report: Q4/2020", Start.Tool("pdftotext", "\"" + pdfs[0] + "\" -"));
+            Assert.True(File.Exists(output + "/../Costs/Costs.pdf"));
         }
 
         [Theory]
@@ -69,6 +71,21 @@ namespace NordaTo.Tests
             Assert.Equal(embedded, EmbeddedFiles(output + "/Inbox.pdf"));
             Assert.Equal(embedded == 0, Directory.Exists(output + "/Attachment"));
             Assert.True(File.Exists(output + "/Old/Old.pdf"));
+        }
+
+        [Fact]
+        public void MergePdfLeavesOutATempPdfThatCannotBeRead()
+        {
+            string work = Start.NewFolder();
+            File.WriteAllText(work + "/page.html", "<html><body><p>Readable</p></body></html>");
+            Directory.CreateDirectory(work + "/temp");
+            IGNConversion.GeneratePdfFromHtml(work + "/page.html", work + "/temp/a.pdf");
+            File.WriteAllText(work + "/temp/b.pdf", "not a PDF");
+
+            IGNConversion.MergePdf(work + "/temp/", work + "/Inbox");
+
+            Assert.Contains("Pages:           1", Start.Tool("pdfinfo", "\"" + work + "/Inbox.pdf\""));
+            Assert.False(Directory.Exists(work + "/temp"));
         }
 
         [Fact]
@@ -104,6 +121,19 @@ namespace NordaTo.Tests
 
             Assert.True(held);
             Assert.InRange(Directory.GetFiles(Start.OutputFolder(printed), "*.pdf", SearchOption.AllDirectories).Length, 1, 19);
+        }
+
+        [Theory]
+        [InlineData("PDF")]
+        [InlineData("WORD")]
+        public void DateNamesAreWrittenDayMonthYearWhateverTheCulture(string route)
+        {
+            string work = Start.NewFolder();
+            Start.Eml(work + "/mail/a.eml", "Report");
+
+            string output = Start.OutputFolder(Start.Run(route, work + "/out", work + "/mail", "strNameformat=Subject + Date(DD - MM - YYYY)"));
+
+            Assert.True(File.Exists(output + "/mail/Report25-12-2020.pdf"));
         }
 
         [Theory]

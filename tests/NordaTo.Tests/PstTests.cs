@@ -35,6 +35,7 @@ namespace NordaTo.Tests
 
             Assert.Equal(new[] { "FOLDER first", "FOLDER first\\Inbox", "MESSAGE first\\Inbox" }, Start.StoreRecords(output + "/first.pst").Skip(1));
             Assert.Equal(new[] { "FOLDER second", "MESSAGE second" }, Start.StoreRecords(output + "/second.pst").Skip(1));
+            Assert.Empty(Directory.GetFileSystemEntries(Start.OutputFolder(Start.Run("PST", work + "/none", "separatePst=true"))));
         }
 
         [Theory]

@@ -92,6 +92,8 @@ namespace NordaTo.Tests
         {
             var info = new ProcessStartInfo(file, arguments) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true, RedirectStandardError = true };
             info.EnvironmentVariables["LD_PRELOAD"] = bin + "libwinpath.so";
+            // A culture that writes dates day first and with dots.
+            info.EnvironmentVariables["LANG"] = "de_DE.UTF-8";
             return info;
         }
 
