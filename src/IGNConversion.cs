@@ -22,7 +22,7 @@ namespace NordaTo
         /// Counter for split file names. It is static and never reset here, so the numbering goes
         /// on across root folders and across later runs in the same process.
         /// </summary>
-        public static int k = 1;
+        public static int splitNumber = 1;
         /// <summary>
         /// Work folder for intermediate files under the user's temp directory, named after the
         /// product.
@@ -238,8 +238,8 @@ namespace NordaTo
                                         // already in a folder name is cut away too.
                                         string[] firstName = pstName.Split(new Char[] { '(' });
                                         pstName = firstName[0];
-                                        pstName = pstName + "(" + k.ToString() + ")";
-                                        k++;
+                                        pstName = pstName + "(" + splitNumber.ToString() + ")";
+                                        splitNumber++;
                                         pst.Dispose();
                                         //CREATE PST FILE
                                         pst = Aspose.Email.Storage.Pst.PersonalStorage.Create(tempOutputForPst + @"\" + pstName + ".pst", FileFormatVersion.Unicode);
@@ -572,7 +572,7 @@ namespace NordaTo
 
                                     //Merge atachment and pdf selected at last
                                     if (globalVarIGN.embedAttach)
-                                        MergeAttchment(outputPath + "\\" + strTemp, tempPath + "\\" + strTemp);
+                                        MergeAttachment(outputPath + "\\" + strTemp, tempPath + "\\" + strTemp);
 
                                 }
 
@@ -599,7 +599,7 @@ namespace NordaTo
         }
 
         
-        public static void IgnPdfConversion1()
+        public static void IgnPdfConversionFromHtml()
         {
             Aspose.Email.License license = new Aspose.Email.License();
             license.SetLicense("Aspose.Email.lic");
@@ -855,7 +855,7 @@ namespace NordaTo
 
                                 //Merge atachment and pdf selected at last
                                 if (globalVarIGN.embedAttach)
-                                    MergeAttchment(outputPath + "\\" + path, tempPath + "\\" + path);
+                                    MergeAttachment(outputPath + "\\" + path, tempPath + "\\" + path);
 
                             }
 
@@ -945,7 +945,7 @@ namespace NordaTo
         /// PDF is first moved to filePath + ".pdf" so that its original name can be written again,
         /// and both the temp copy and the Attachment folder are removed at the end.
         /// </summary>
-        public static void MergeAttchment(string savePath, string filePath)
+        public static void MergeAttachment(string savePath, string filePath)
         {
             PdfReader reader = null;
             try

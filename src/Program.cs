@@ -74,7 +74,7 @@ namespace NordaTo
             }
             else if (mode == "PDF")
             {
-                IGNConversion.IgnPdfConversion1();
+                IGNConversion.IgnPdfConversionFromHtml();
             }
             else
             {
