@@ -38,7 +38,7 @@ namespace NordaTo
             Aspose.Email.License license = new Aspose.Email.License();
             license.SetLicense("Aspose.Email.lic");
             string pstName = null;
-            FolderInfo previousFolder = null;
+            FolderInfo pstFolder = null;
             string tempOutputForPst = null;
             PersonalStorage pst = null;
            
@@ -63,13 +63,13 @@ namespace NordaTo
                 pst.Store.ChangeDisplayName(Application.ProductName);
             }
 
-            string tempRootFolder = null;
-            string strTempFolder = null;
+            string rootFolderName = null;
+            string relativeFolder = null;
             
 
             foreach (string rootFolder in globalVarIGN.rootFolderList)
             {
-                tempRootFolder = rootFolder.Substring(rootFolder.LastIndexOf(@"\") + 1);
+                rootFolderName = rootFolder.Substring(rootFolder.LastIndexOf(@"\") + 1);
                 if (globalVarIGN.boolStop)
                 {
                     break;
@@ -85,7 +85,7 @@ namespace NordaTo
                 if (globalVarIGN.separatePst)
                 {
                     //CREATE PST FILE
-                    pstName = tempRootFolder;
+                    pstName = rootFolderName;
                     pst?.Dispose();
                     pst = Aspose.Email.Storage.Pst.PersonalStorage.Create(tempOutputForPst + @"\" + pstName + ".pst", FileFormatVersion.Unicode);
                     pst.Store.ChangeDisplayName(Application.ProductName);
@@ -109,55 +109,55 @@ namespace NordaTo
                         // Builds the folder path inside the mailbox. With root "C:\Data\Mail" and
                         // subfolder "C:\Data\Mail\Inbox\2020", the text left over is "\Inbox\2020"
                         // and the result is "Mail\Inbox\2020".
-                        strTempFolder = subFolder.Replace(rootFolder, "");
+                        relativeFolder = subFolder.Replace(rootFolder, "");
 
-                        if (strTempFolder == "" || strTempFolder == null)
+                        if (relativeFolder == "" || relativeFolder == null)
                         {
-                            strTempFolder = tempRootFolder;
+                            relativeFolder = rootFolderName;
                         }
                         else
                         {
-                            strTempFolder = tempRootFolder + strTempFolder;
+                            relativeFolder = rootFolderName + relativeFolder;
                         }
 
-                        if (!strTempFolder.Contains(@"\"))
+                        if (!relativeFolder.Contains(@"\"))
                         {
                             //CREATE FOLDER
-                            if ((previousFolder = pst.RootFolder.GetSubFolder(strTempFolder)) == null)
+                            if ((pstFolder = pst.RootFolder.GetSubFolder(relativeFolder)) == null)
                             {
-                                previousFolder = pst.RootFolder.AddSubFolder(strTempFolder);
+                                pstFolder = pst.RootFolder.AddSubFolder(relativeFolder);
                             }
                         }
                         else
                         {
-                            previousFolder = null;
-                            FolderInfo tempPreFolder = null;
+                            pstFolder = null;
+                            FolderInfo existingFolder = null;
                             //break folder
-                            string[] arrFolder = strTempFolder.Split(new Char[] { '\\' });
+                            string[] arrFolder = relativeFolder.Split(new Char[] { '\\' });
                             // Walks the path one name at a time and reuses any folder that already
                             // exists. Sibling subfolders therefore share their parents instead of
                             // getting duplicates.
                             foreach (string folder in arrFolder)
                             {
                                 //CREATE FOLDER
-                                if (previousFolder == null)
+                                if (pstFolder == null)
                                 {
-                                    previousFolder = pst.RootFolder.GetSubFolder(folder);
-                                    if (previousFolder == null)
+                                    pstFolder = pst.RootFolder.GetSubFolder(folder);
+                                    if (pstFolder == null)
                                     {
-                                        previousFolder = pst.RootFolder.AddSubFolder(folder);
+                                        pstFolder = pst.RootFolder.AddSubFolder(folder);
                                     }
                                 }
                                 else
                                 {
-                                    tempPreFolder = previousFolder.GetSubFolder(folder);
-                                    if (null == tempPreFolder)
+                                    existingFolder = pstFolder.GetSubFolder(folder);
+                                    if (null == existingFolder)
                                     {
-                                        previousFolder = previousFolder.AddSubFolder(folder);
+                                        pstFolder = pstFolder.AddSubFolder(folder);
                                     }
                                     else
                                     {
-                                        previousFolder = tempPreFolder;
+                                        pstFolder = existingFolder;
                                     }
                                 }
                             }
@@ -201,7 +201,7 @@ namespace NordaTo
                                 
                                 // If this throws, the catch below skips the message, and neither
                                 // mailCount nor the demo counter goes up.
-                                previousFolder.AddMessage(Aspose.Email.Mapi.MapiMessage.FromMailMessage(emlFile.FullName));
+                                pstFolder.AddMessage(Aspose.Email.Mapi.MapiMessage.FromMailMessage(emlFile.FullName));
                                 
                                 globalVarIGN.mailCount++;
                                 i++;
@@ -230,15 +230,13 @@ namespace NordaTo
                                         size = Convert.ToDouble(globalVarIGN.splitSize.Replace(" GB", "")) * 1024 * 1024 * 1024;
                                     }
                                     
-                                    if (Convert.ToDouble(fileSize.Length) >= size)
+                                    if (fileSize.Length >= size)
                                     {
                                         // The name is cut at the first '(' to drop an earlier
                                         // "(n)" suffix before the next number is added, so
                                         // "Inbox(1)" becomes "Inbox" and then "Inbox(2)". Any '('
                                         // already in a folder name is cut away too.
-                                        string[] firstName = pstName.Split(new Char[] { '(' });
-                                        pstName = firstName[0];
-                                        pstName = pstName + "(" + splitNumber.ToString() + ")";
+                                        pstName = pstName.Split(new Char[] { '(' })[0] + "(" + splitNumber + ")";
                                         splitNumber++;
                                         pst.Dispose();
                                         //CREATE PST FILE
@@ -247,41 +245,41 @@ namespace NordaTo
                                         // The new file starts empty, so the current folder path is
                                         // built again in it. The rest of this folder's messages
                                         // then go into a folder of the same name.
-                                        if (!strTempFolder.Contains(@"\"))
+                                        if (!relativeFolder.Contains(@"\"))
                                         {
                                             //CREATE FOLDER
-                                            if ((previousFolder = pst.RootFolder.GetSubFolder(strTempFolder)) == null)
+                                            if ((pstFolder = pst.RootFolder.GetSubFolder(relativeFolder)) == null)
                                             {
-                                                previousFolder = pst.RootFolder.AddSubFolder(strTempFolder);
+                                                pstFolder = pst.RootFolder.AddSubFolder(relativeFolder);
                                             }
                                         }
                                         else
                                         {
-                                            previousFolder = null;
-                                            FolderInfo tempPreFolder = null;
+                                            pstFolder = null;
+                                            FolderInfo existingFolder = null;
                                             //break folder
-                                            string[] arrFolder = strTempFolder.Split(new Char[] { '\\' });
+                                            string[] arrFolder = relativeFolder.Split(new Char[] { '\\' });
                                             foreach (string folder in arrFolder)
                                             {
                                                 //CREATE FOLDER
-                                                if (previousFolder == null)
+                                                if (pstFolder == null)
                                                 {
-                                                    previousFolder = pst.RootFolder.GetSubFolder(folder);
-                                                    if (previousFolder == null)
+                                                    pstFolder = pst.RootFolder.GetSubFolder(folder);
+                                                    if (pstFolder == null)
                                                     {
-                                                        previousFolder = pst.RootFolder.AddSubFolder(folder);
+                                                        pstFolder = pst.RootFolder.AddSubFolder(folder);
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    tempPreFolder = previousFolder.GetSubFolder(folder);
-                                                    if (null == tempPreFolder)
+                                                    existingFolder = pstFolder.GetSubFolder(folder);
+                                                    if (null == existingFolder)
                                                     {
-                                                        previousFolder = previousFolder.AddSubFolder(folder);
+                                                        pstFolder = pstFolder.AddSubFolder(folder);
                                                     }
                                                     else
                                                     {
-                                                        previousFolder = tempPreFolder;
+                                                        pstFolder = existingFolder;
                                                     }
                                                 }
                                             }
