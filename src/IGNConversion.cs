@@ -319,8 +319,8 @@ namespace NordaTo
             hso.HtmlFormatOptions = HtmlFormatOptions.IncludeMhtHeader | HtmlFormatOptions.NativeMessageBodies;
 
             string outputPath = null;
+            string attachmentNames;
             string fileName;
-            string fileName1;
             string outputFile = "";
             string inputFile = "";
             MailMessage message = null;
@@ -346,12 +346,12 @@ namespace NordaTo
             globalVarIGN.outputPath = outputPath;
             
 
-            string tempRootFolder = null;
+            string rootFolderName = null;
             string strTemp = null;
 
             foreach (string rootFolder in globalVarIGN.rootFolderList)
             {
-                tempRootFolder = rootFolder.Substring(rootFolder.LastIndexOf(@"\") + 1);
+                rootFolderName = rootFolder.Substring(rootFolder.LastIndexOf(@"\") + 1);
                 if (globalVarIGN.boolStop)
                 {
                     break;
@@ -378,11 +378,11 @@ namespace NordaTo
 
                         if (strTemp == "" || strTemp == null)
                         {
-                            strTemp = tempRootFolder;
+                            strTemp = rootFolderName;
                         }
                         else
                         {
-                            strTemp = tempRootFolder + strTemp;
+                            strTemp = rootFolderName + strTemp;
                         }
 
                         try
@@ -428,10 +428,10 @@ namespace NordaTo
                                     Directory.CreateDirectory(outputPath + "\\" + strTemp + "\\Attachment\\");
                                     string attachPath = outputPath + "\\" + strTemp + "\\Attachment\\";
 
-                                    fileName = null;
-                                    fileName1 = Path.GetFileNameWithoutExtension(emlFile.FullName);
-                                    message.Save(tempPath + "\\" + strTemp + "\\" + fileName1 + ".html", hso);
-                                    inputFile = tempPath + "\\" + strTemp + "\\" + fileName1 + ".html";
+                                    attachmentNames = null;
+                                    fileName = Path.GetFileNameWithoutExtension(emlFile.FullName);
+                                    message.Save(tempPath + "\\" + strTemp + "\\" + fileName + ".html", hso);
+                                    inputFile = tempPath + "\\" + strTemp + "\\" + fileName + ".html";
                                     // If Word cannot be started, the whole conversion returns at
                                     // once and boolClose is not set.
                                     int ret = uo.InitWord();
@@ -445,45 +445,45 @@ namespace NordaTo
                                             // The date is written day, month, year whatever the
                                             // culture, as createFileName reads it. A fixed address
                                             // stands in when the message has no sender.
-                                            fileName1 = createFileName(message.Date.ToString("dd-MM-yyyy"), StringExtention.clean(message.Subject), "from@domain.com");
+                                            fileName = createFileName(message.Date.ToString("dd-MM-yyyy"), StringExtention.clean(message.Subject), "from@domain.com");
                                         }
                                         else
                                         {
-                                            fileName1 = createFileName(message.Date.ToString("dd-MM-yyyy"), StringExtention.clean(message.Subject), message.From.Address);
+                                            fileName = createFileName(message.Date.ToString("dd-MM-yyyy"), StringExtention.clean(message.Subject), message.From.Address);
                                         }
                                         // Names are cut to 80 characters to keep the full output
                                         // path short.
-                                        if (fileName1.Length > 80)
+                                        if (fileName.Length > 80)
                                         {
-                                            fileName1 = fileName1.Substring(0, 80);
+                                            fileName = fileName.Substring(0, 80);
                                         }
 
                                         // When the name is taken, the first free number is used:
                                         // "name.pdf" exists, so "name(1).pdf" is tried, then
                                         // "name(2).pdf", and so on.
-                                        if (File.Exists(outputPath + "\\" + strTemp + "\\" + fileName1 + ".pdf"))
+                                        if (File.Exists(outputPath + "\\" + strTemp + "\\" + fileName + ".pdf"))
                                         {
                                             j = 1;
-                                            while (File.Exists(outputPath + "\\" + strTemp + "\\" + fileName1 + "(" + j + ").pdf"))
+                                            while (File.Exists(outputPath + "\\" + strTemp + "\\" + fileName + "(" + j + ").pdf"))
                                             {
                                                 j++;
                                             }
 
-                                            outputFile = outputPath + "\\" + strTemp + "\\" + fileName1 + "(" + j.ToString() + ").pdf";
+                                            outputFile = outputPath + "\\" + strTemp + "\\" + fileName + "(" + j.ToString() + ").pdf";
                                             ret = uo.ConvertFile(inputFile, outputFile, SautinSoft.UseOffice.eDirection.Word_to_PDF);
                                             // Word is closed after every conversion, and InitWord
                                             // above opens it again for the next message.
                                             uo.CloseWord();
-                                            outPut = outputPath + "\\" + strTemp + "\\" + fileName1 + "(" + j.ToString() + ")";
+                                            outPut = outputPath + "\\" + strTemp + "\\" + fileName + "(" + j.ToString() + ")";
 
 
                                         }
                                         else
                                         {
-                                            outputFile = outputPath + "\\" + strTemp + "\\" + fileName1 + ".pdf";
+                                            outputFile = outputPath + "\\" + strTemp + "\\" + fileName + ".pdf";
                                             ret = uo.ConvertFile(inputFile, outputFile, SautinSoft.UseOffice.eDirection.Word_to_PDF);
                                             uo.CloseWord();
-                                            outPut = outputPath + "\\" + strTemp + "\\" + fileName1;
+                                            outPut = outputPath + "\\" + strTemp + "\\" + fileName;
 
 
                                         }
@@ -495,13 +495,13 @@ namespace NordaTo
                                             // The attachment names are joined with '$' because
                                             // AddAttachment splits the list on that character. A
                                             // '$' inside a name would split it in two.
-                                            if (fileName == null)
+                                            if (attachmentNames == null)
                                             {
-                                                fileName = AttachmentFileName(attachment);
+                                                attachmentNames = AttachmentFileName(attachment);
                                             }
                                             else
                                             {
-                                                fileName = fileName + "$" + AttachmentFileName(attachment);
+                                                attachmentNames = attachmentNames + "$" + AttachmentFileName(attachment);
                                             }
                                         }
 
@@ -510,8 +510,8 @@ namespace NordaTo
                                         {
                                             if (message.Attachments.Count > 0)
                                             {
-                                                AddAttachment(outPut, fileName, attachPath);
-                                                fileName = null;
+                                                AddAttachment(outPut, attachmentNames, attachPath);
+                                                attachmentNames = null;
                                             }
                                         }
                                     }
@@ -521,22 +521,22 @@ namespace NordaTo
                                         // In single-PDF mode, j is not reset for each message. The
                                         // numbers go on rising within the folder, and this only
                                         // serves to keep the temp names unique.
-                                        if (File.Exists(tempPath + "\\" + strTemp + "\\" + fileName1 + ".pdf"))
+                                        if (File.Exists(tempPath + "\\" + strTemp + "\\" + fileName + ".pdf"))
                                         {
                                             j++;
-                                            while (File.Exists(tempPath + "\\" + strTemp + "\\" + fileName1 + "(" + j + ").pdf"))
+                                            while (File.Exists(tempPath + "\\" + strTemp + "\\" + fileName + "(" + j + ").pdf"))
                                             {
                                                 j++;
                                             }
 
-                                            outputFile = tempPath + "\\" + strTemp + "\\" + fileName1 + "(" + j.ToString() + ").pdf";
+                                            outputFile = tempPath + "\\" + strTemp + "\\" + fileName + "(" + j.ToString() + ").pdf";
                                             ret = uo.ConvertFile(inputFile, outputFile, SautinSoft.UseOffice.eDirection.Word_to_PDF);
                                             uo.CloseWord();
 
                                         }
                                         else
                                         {
-                                            outputFile = tempPath + "\\" + strTemp + "\\" + fileName1 + ".pdf";
+                                            outputFile = tempPath + "\\" + strTemp + "\\" + fileName + ".pdf";
                                             ret = uo.ConvertFile(inputFile, outputFile, SautinSoft.UseOffice.eDirection.Word_to_PDF);
                                             uo.CloseWord();
                                         }
@@ -605,7 +605,7 @@ namespace NordaTo
 
             string outputPath = null;
             string fileName;
-            string previousFolder1 = null;
+            string rootFolder = null;
             MailMessage message = null;
 
             //DELETE ALREADY CREATED FILE
@@ -662,27 +662,27 @@ namespace NordaTo
                     string path = null;
 
 
-                    FileInfo[] fileWithExtention = null;
+                    FileInfo[] emlFiles = null;
                     try
                     {
                         //NOW CONVERT IF SELECTED
                         DirectoryInfo di = new DirectoryInfo(folder + @"\");
-                        fileWithExtention = di.GetFiles("*.eml");
-                        globalVarIGN.totalMail = fileWithExtention.Count();
+                        emlFiles = di.GetFiles("*.eml");
+                        globalVarIGN.totalMail = emlFiles.Count();
                         globalVarIGN.mailCount = 0;
                         globalVarIGN.currentFolder = folder.Substring(folder.LastIndexOf(@"\") + 1);
 
                         //GET RELATIVE PATH FOR EACH FOLDER
-                        if (previousFolder1 == null || !folder.Contains(previousFolder1))
+                        if (rootFolder == null || !folder.Contains(rootFolder))
                         {
-                            previousFolder1 = folder;
+                            rootFolder = folder;
                             path = pathValue[(pathValue.Length) - 1];
                         }
                         else
                         {
-                            string[] previousFolder1Value = previousFolder1.Split(new Char[] { '\\' });
-                            string previousFolder = previousFolder1.Replace(@"\" + previousFolder1Value[(previousFolder1Value.Length) - 1], "");
-                            path = folder.Replace(previousFolder + @"\", "");
+                            string[] rootFolderParts = rootFolder.Split(new Char[] { '\\' });
+                            string rootParentFolder = rootFolder.Replace(@"\" + rootFolderParts[(rootFolderParts.Length) - 1], "");
+                            path = folder.Replace(rootParentFolder + @"\", "");
                         }
                         Directory.CreateDirectory(outputPath + "\\" + path + @"\");
                         Directory.CreateDirectory(tempPath + "\\" + path);
@@ -691,7 +691,7 @@ namespace NordaTo
                         int j = 0;
                         int i = 0;
 
-                        foreach (FileInfo file in fileWithExtention)
+                        foreach (FileInfo file in emlFiles)
                         {
                             try
                             {
@@ -719,7 +719,7 @@ namespace NordaTo
                                 //create attacment filder 
                                 Directory.CreateDirectory(outputPath + "\\" + path + "\\Attachment\\");
                                 string attachPath = outputPath + "\\" + path + "\\Attachment\\";
-                                string fileName2 = null;
+                                string attachmentNames = null;
                                 fileName = Path.GetFileNameWithoutExtension(file.FullName);
                                 HtmlSaveOptions so = new HtmlSaveOptions();
                                 so.HtmlFormatOptions = HtmlFormatOptions.IncludeMhtHeader | HtmlFormatOptions.NativeMessageBodies;
@@ -788,13 +788,13 @@ namespace NordaTo
                                     foreach (Attachment attachment in message.Attachments)
                                     {
                                         attachment.Save(attachPath + AttachmentFileName(attachment));
-                                        if (fileName2 == null)
+                                        if (attachmentNames == null)
                                         {
-                                            fileName2 = AttachmentFileName(attachment);
+                                            attachmentNames = AttachmentFileName(attachment);
                                         }
                                         else
                                         {
-                                            fileName2 = fileName2 + "$" + AttachmentFileName(attachment);
+                                            attachmentNames = attachmentNames + "$" + AttachmentFileName(attachment);
                                         }
                                     }
 
@@ -803,8 +803,8 @@ namespace NordaTo
                                     {
                                         if (message.Attachments.Count > 0)
                                         {
-                                            AddAttachment(outPut, fileName2, attachPath);
-                                            fileName2 = null;
+                                            AddAttachment(outPut, attachmentNames, attachPath);
+                                            attachmentNames = null;
                                         }
                                     }
                                 }
@@ -998,11 +998,11 @@ namespace NordaTo
 
         
         /// <summary>
-        /// Embeds the attachments named in fileName, a '$'-separated list, into the PDF at savePath
-        /// + ".pdf". Afterwards every file in attachPath is deleted, including the saved
+        /// Embeds the attachments named in attachmentNames, a '$'-separated list, into the PDF at
+        /// savePath + ".pdf". Afterwards every file in attachPath is deleted, including the saved
         /// attachments, so with embedding they exist only inside the PDF.
         /// </summary>
-        public static void AddAttachment(string savePath, string fileName, string attachPath)
+        public static void AddAttachment(string savePath, string attachmentNames, string attachPath)
         {
             PdfReader reader = null;
             try
@@ -1016,7 +1016,7 @@ namespace NordaTo
                 PdfWriter writer = PdfWriter.GetInstance(document, ms);
                 document.Open();
                 document.AddDocListener(writer);
-                string[] files = fileName.Split(new Char[] { '$' });
+                string[] files = attachmentNames.Split(new Char[] { '$' });
                 foreach (string file in files)
                 {
                     // Skips the empty pieces left by a leading, trailing or doubled '$'.
